@@ -1,0 +1,128 @@
+using Microsoft.VisualBasic;
+using Microsoft.VisualBasic.CompilerServices;
+using System;
+
+namespace WindowsApplication1
+{
+    [StandardModule]
+    internal sealed class MainModule
+    {
+        public struct DownFileStatus
+        {
+            public string DownAddress;
+            public string DownFileName;
+            public string DownFileTAG;
+            public int DownStatusFlag;
+        }
+        public struct DownHttpStatus
+        {
+            public string Path;
+            public string Header;
+            public int Page;
+            public int HeaderNum;
+        }
+        public static int DownFileST;
+        public static int DownFileED;
+        public static int DownFileNum1;
+        public static int DownFileNum2;
+        public static int DHFNum1;
+        public static int DHFNum2;
+        public static int DHFTOut;
+        public static string FileToPath;
+        public static DownFileStatus[,] DownFile = new DownFileStatus[36, 101];
+        public static DownHttpStatus DownHttp;
+        public static int[] DownNum = new int[36];
+        public static int[] DFG = new int[36];
+        public static string[] HttpHeader = new string[36];
+        public static int MainStatus;
+
+        public static string Url_Decode(string UrlString)
+        {
+            string tmpStr;
+            int tmpInt;
+            double tmpByte;
+            double tmpHex;
+            string Decode = UrlString;
+            int i;
+            int loopTo = Strings.Len(Decode);
+            for (i = 1; i <= loopTo; i++)
+            {
+                tmpInt = Strings.InStr(i, Decode, "%", CompareMethod.Binary);
+                if (tmpInt != 0)
+                {
+                    tmpStr = Strings.Mid(Decode, tmpInt + 1, 1);
+                    switch (tmpStr ?? "")
+                    {
+                        case var @case when string.CompareOrdinal(@case, "0") >= 0 && string.CompareOrdinal(@case, "7") <= 0:
+                            {
+                                tmpByte = Conversion.Val("&H" + Strings.Mid(Decode, tmpInt + 1, 2));
+                                Decode = Strings.Left(Decode, tmpInt - 1) + Conversions.ToString(Strings.ChrW((int)Math.Round(tmpByte))) + Strings.Mid(Decode, tmpInt + 3, Strings.Len(Decode));
+                                i = tmpInt;
+                                break;
+                            }
+
+                        case "C":
+                        case "D":
+                            {
+                                tmpByte = 0.0d;
+                                break;
+                            }
+
+                        case "E":
+                            {
+                                tmpHex = Conversion.Val("&H" + Strings.Mid(Decode, tmpInt + 1, 2) + Strings.Mid(Decode, tmpInt + 4, 2) + Strings.Mid(Decode, tmpInt + 7, 2));
+                                tmpByte = ((long)Math.Round(tmpHex) & 983040L) / 16.0d + ((long)Math.Round(tmpHex) & 16128L) / 4.0d + ((long)Math.Round(tmpHex) & 63L);
+                                Decode = Strings.Left(Decode, tmpInt - 1) + Conversions.ToString(Strings.ChrW((int)Math.Round(tmpByte))) + Strings.Mid(Decode, tmpInt + 9, Strings.Len(Decode));
+                                i = tmpInt;
+                                break;
+                            }
+
+                        default:
+                            {
+                                tmpByte = 0.0d;
+                                break;
+                            }
+                    }
+                }
+            }
+
+            return Decode;
+        }
+
+        public static string Url_Encode(string UrlString)
+        {
+            string tmpSwap;
+            string tmpStr = "";
+            double tmpByte;
+            double hexHZ1;
+            int i;
+            int loopTo = Strings.Len(UrlString);
+            for (i = 1; i <= loopTo; i++)
+            {
+                tmpByte = Strings.AscW(Strings.Mid(UrlString, i, 1));
+                switch (tmpByte)
+                {
+                    case var @case when @case >= (double)0 && @case <= (double)255:
+                        {
+                            tmpStr = tmpStr + "%" + Strings.Trim(Conversion.Hex((object)tmpByte));
+                            break;
+                        }
+
+                    case var case1 when case1 > (double)255:
+                        {
+                            hexHZ1 = ((long)Math.Round(tmpByte) & 61440L) * 16L + ((long)Math.Round(tmpByte) & 4032L) * 4L + ((long)Math.Round(tmpByte) & 63L) + 14712960L;
+                            tmpSwap = Strings.Right("000000" + Strings.Trim(Conversion.Hex((object)hexHZ1)), 6);
+                            tmpStr = tmpStr + "%" + Strings.Mid(tmpSwap, 1, 2) + "%" + Strings.Mid(tmpSwap, 3, 2) + "%" + Strings.Mid(tmpSwap, 5, 2);
+                            break;
+                        }
+                    default:
+                        {
+                            break;
+                        }
+                }
+            }
+
+            return tmpStr;
+        }
+    }
+}
