@@ -104,7 +104,7 @@ namespace WindowsApplication1
                 {
                     case var @case when @case >= (double)0 && @case <= (double)255:
                         {
-                            tmpStr = tmpStr + "%" + Strings.Trim(Conversion.Hex((object)tmpByte));
+                            tmpStr = tmpStr + "%" + Strings.Right("0" + Strings.Trim(Conversion.Hex((object)tmpByte)), 2);
                             break;
                         }
 

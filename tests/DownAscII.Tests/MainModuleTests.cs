@@ -18,7 +18,8 @@ namespace DownAscII.Tests
         }
 
         [Theory]
-        [InlineData("é", "%E9")] // codes 0-255: one byte, two hex digits
+        [InlineData("a\tb", "%61%09%62")] // codes 0-255: one byte, two hex digits
+        [InlineData("é", "%E9")]
         [InlineData("€", "%E2%82%AC")] // codes above 255: three UTF-8 bytes
         public void Url_Encode_Branches(string text, string encoded)
         {
