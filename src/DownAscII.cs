@@ -51,7 +51,7 @@ namespace WindowsApplication1
                 if (tmpInt != 0)
                 {
                     tmpStr = Strings.Mid(Decode, tmpInt + 1, 1);
-                    switch (tmpStr ?? "")
+                    switch (Strings.UCase(tmpStr) ?? "")
                     {
                         case var @case when string.CompareOrdinal(@case, "0") >= 0 && string.CompareOrdinal(@case, "7") <= 0:
                             {
@@ -68,7 +68,7 @@ namespace WindowsApplication1
                                 break;
                             }
 
-                        case "E":
+                        case "E" when Strings.Mid(Decode, tmpInt + 3, 1) == "%" && Strings.Mid(Decode, tmpInt + 6, 1) == "%":
                             {
                                 tmpHex = Conversion.Val("&H" + Strings.Mid(Decode, tmpInt + 1, 2) + Strings.Mid(Decode, tmpInt + 4, 2) + Strings.Mid(Decode, tmpInt + 7, 2));
                                 tmpByte = ((long)Math.Round(tmpHex) & 983040L) / 16.0d + ((long)Math.Round(tmpHex) & 16128L) / 4.0d + ((long)Math.Round(tmpHex) & 63L);
@@ -102,13 +102,13 @@ namespace WindowsApplication1
                 tmpByte = Strings.AscW(Strings.Mid(UrlString, i, 1));
                 switch (tmpByte)
                 {
-                    case var @case when @case >= (double)0 && @case <= (double)255:
+                    case var @case when @case >= (double)0 && @case <= (double)127:
                         {
                             tmpStr = tmpStr + "%" + Strings.Right("0" + Strings.Trim(Conversion.Hex((object)tmpByte)), 2);
                             break;
                         }
 
-                    case var case1 when case1 > (double)255:
+                    case var case1 when case1 > (double)127:
                         {
                             hexHZ1 = ((long)Math.Round(tmpByte) & 61440L) * 16L + ((long)Math.Round(tmpByte) & 4032L) * 4L + ((long)Math.Round(tmpByte) & 63L) + 14712960L;
                             tmpSwap = Strings.Right("000000" + Strings.Trim(Conversion.Hex((object)hexHZ1)), 6);

@@ -18,9 +18,9 @@ namespace DownAscII.Tests
         }
 
         [Theory]
-        [InlineData("a\tb", "%61%09%62")] // codes 0-255: one byte, two hex digits
-        [InlineData("é", "%E9")]
-        [InlineData("€", "%E2%82%AC")] // codes above 255: three UTF-8 bytes
+        [InlineData("a\tb", "%61%09%62")] // codes 0-127: one byte, two hex digits
+        [InlineData("é", "%E0%83%A9")] // codes above 127: three bytes, as Url_Decode reads them
+        [InlineData("€", "%E2%82%AC")]
         public void Url_Encode_Branches(string text, string encoded)
         {
             Assert.Equal(encoded, MainModule.Url_Encode(text));
@@ -32,6 +32,7 @@ namespace DownAscII.Tests
         [InlineData("100%", "100%")] // everything else stays as it stands
         [InlineData("%C3%A9", "%C3%A9")]
         [InlineData("%zz", "%zz")]
+        [InlineData("caf%E9 au lait", "caf%E9 au lait")] // %E not followed by two escapes
         public void Url_Decode_Branches(string text, string decoded)
         {
             Assert.Equal(decoded, MainModule.Url_Decode(text));
