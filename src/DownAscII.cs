@@ -51,7 +51,7 @@ namespace WindowsApplication1
                 if (tmpInt != 0)
                 {
                     tmpStr = Strings.Mid(Decode, tmpInt + 1, 1);
-                    switch (Strings.UCase(tmpStr) ?? "")
+                    switch (Strings.UCase(tmpStr))
                     {
                         case var @case when string.CompareOrdinal(@case, "0") >= 0 && string.CompareOrdinal(@case, "7") <= 0:
                             {
@@ -102,16 +102,16 @@ namespace WindowsApplication1
                 tmpByte = Strings.AscW(Strings.Mid(UrlString, i, 1));
                 switch (tmpByte)
                 {
-                    case var @case when @case >= (double)0 && @case <= (double)127:
+                    case var @case when @case >= 0 && @case <= 127:
                         {
-                            tmpStr = tmpStr + "%" + Strings.Right("0" + Strings.Trim(Conversion.Hex((object)tmpByte)), 2);
+                            tmpStr = tmpStr + "%" + Strings.Right("0" + Strings.Trim(Conversion.Hex(tmpByte)), 2);
                             break;
                         }
 
-                    case var case1 when case1 > (double)127:
+                    case var case1 when case1 > 127:
                         {
                             hexHZ1 = ((long)Math.Round(tmpByte) & 61440L) * 16L + ((long)Math.Round(tmpByte) & 4032L) * 4L + ((long)Math.Round(tmpByte) & 63L) + 14712960L;
-                            tmpSwap = Strings.Right("000000" + Strings.Trim(Conversion.Hex((object)hexHZ1)), 6);
+                            tmpSwap = Strings.Right("000000" + Strings.Trim(Conversion.Hex(hexHZ1)), 6);
                             tmpStr = tmpStr + "%" + Strings.Mid(tmpSwap, 1, 2) + "%" + Strings.Mid(tmpSwap, 3, 2) + "%" + Strings.Mid(tmpSwap, 5, 2);
                             break;
                         }
