@@ -53,7 +53,7 @@ namespace WindowsApplication1
                     tmpStr = Strings.Mid(Decode, tmpInt + 1, 1);
                     switch (Strings.UCase(tmpStr))
                     {
-                        case var @case when string.CompareOrdinal(@case, "0") >= 0 && string.CompareOrdinal(@case, "7") <= 0:
+                        case var digit when string.CompareOrdinal(digit, "0") >= 0 && string.CompareOrdinal(digit, "7") <= 0:
                             {
                                 tmpByte = Conversion.Val("&H" + Strings.Mid(Decode, tmpInt + 1, 2));
                                 Decode = Strings.Left(Decode, tmpInt - 1) + Conversions.ToString(Strings.ChrW((int)Math.Round(tmpByte))) + Strings.Mid(Decode, tmpInt + 3, Strings.Len(Decode));
@@ -102,13 +102,13 @@ namespace WindowsApplication1
                 tmpByte = Strings.AscW(Strings.Mid(UrlString, i, 1));
                 switch (tmpByte)
                 {
-                    case var @case when @case >= 0 && @case <= 127:
+                    case var code when code >= 0 && code <= 127:
                         {
                             tmpStr = tmpStr + "%" + Strings.Right("0" + Strings.Trim(Conversion.Hex(tmpByte)), 2);
                             break;
                         }
 
-                    case var case1 when case1 > 127:
+                    case var code when code > 127:
                         {
                             hexHZ1 = ((long)Math.Round(tmpByte) & 61440L) * 16L + ((long)Math.Round(tmpByte) & 4032L) * 4L + ((long)Math.Round(tmpByte) & 63L) + 14712960L;
                             tmpSwap = Strings.Right("000000" + Strings.Trim(Conversion.Hex(hexHZ1)), 6);
