@@ -71,7 +71,7 @@ namespace WindowsApplication1
                         case "E" when Strings.Mid(Decode, tmpInt + 3, 1) == "%" && Strings.Mid(Decode, tmpInt + 6, 1) == "%":
                             {
                                 tmpHex = Conversion.Val("&H" + Strings.Mid(Decode, tmpInt + 1, 2) + Strings.Mid(Decode, tmpInt + 4, 2) + Strings.Mid(Decode, tmpInt + 7, 2));
-                                tmpByte = ((long)Math.Round(tmpHex) & 983040L) / 16.0d + ((long)Math.Round(tmpHex) & 16128L) / 4.0d + ((long)Math.Round(tmpHex) & 63L);
+                                tmpByte = ((long)Math.Round(tmpHex) & 0xF0000L) / 16.0d + ((long)Math.Round(tmpHex) & 0x3F00L) / 4.0d + ((long)Math.Round(tmpHex) & 0x3FL);
                                 Decode = Strings.Left(Decode, tmpInt - 1) + Conversions.ToString(Strings.ChrW((int)Math.Round(tmpByte))) + Strings.Mid(Decode, tmpInt + 9, Strings.Len(Decode));
                                 i = tmpInt;
                                 break;
@@ -110,7 +110,7 @@ namespace WindowsApplication1
 
                     case var code when code > 127:
                         {
-                            hexHZ1 = ((long)Math.Round(tmpByte) & 61440L) * 16L + ((long)Math.Round(tmpByte) & 4032L) * 4L + ((long)Math.Round(tmpByte) & 63L) + 14712960L;
+                            hexHZ1 = ((long)Math.Round(tmpByte) & 0xF000L) * 16L + ((long)Math.Round(tmpByte) & 0xFC0L) * 4L + ((long)Math.Round(tmpByte) & 0x3FL) + 0xE08080L;
                             tmpSwap = Strings.Right("000000" + Strings.Trim(Conversion.Hex(hexHZ1)), 6);
                             tmpStr = tmpStr + "%" + Strings.Mid(tmpSwap, 1, 2) + "%" + Strings.Mid(tmpSwap, 3, 2) + "%" + Strings.Mid(tmpSwap, 5, 2);
                             break;
